@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ColourScheme : ScriptableObject 
+{
+	public ColourSchemeManager.ColorGroup[] colorGroups;	
+}

@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class RagdollEffects : MonoBehaviour 
+{
+	public GameObject bloodPrefab;
+
+	public string brokenSoundTag;
+
+	public int rewardCoins;
+
+	void OnJointBreak2D(Joint2D brokenJoint)
+	{
+		GameObject blood;
+		Transform brokenPart = brokenJoint.connectedBody.transform;
+
+		blood = Instantiate(bloodPrefab, brokenPart.position, brokenPart.rotation) as GameObject;
+		blood.transform.SetParent(brokenPart);
+
+		blood = blood = Instantiate(bloodPrefab, brokenPart.position, brokenPart.rotation) as GameObject;
+		blood.transform.SetParent(transform);
+
+		ComponentSingleton<GameSoundsManager>.instance.PlaySound(brokenSoundTag);
+		ComponentSingleton<GameSoundsManager>.instance.PlaySound("coins_collect");
+
+		GameManager.Money.AddMoney(rewardCoins);
+	}
+}

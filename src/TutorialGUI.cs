@@ -41,6 +41,8 @@ public class TutorialGUI : MonoBehaviour {
   public string uniqueID = "Null";
 
   void Start() {
+    // A tutorial whose dismissal Close recorded under uniqueID does not show again.
+    enabled = !PlayerPrefs.HasKey(uniqueID);
     if (!enabled) {
       gameObject.SetActive(false);
       return;

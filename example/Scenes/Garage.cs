@@ -1,0 +1,10 @@
+// The vehicle_garage scene.
+namespace Example
+{
+    public static partial class Host
+    {
+        static void AddGarage()
+        {
+        }
+    }
+}

@@ -1,0 +1,47 @@
+// The splash, language_selection and scene_loader scenes.
+using System.Linq;
+using UnityEngine;
+
+namespace Example
+{
+    public static partial class Host
+    {
+        static void AddMenuScenes()
+        {
+            scenes["splash"] = () =>
+            {
+                Make.Add<LoadSceneInSeconds>("Splash").seconds = 1;
+                GameSoundsManager sounds = Make.Add<GameSoundsManager>("Game Sounds");
+                sounds.sounds = new[] { "button_click", "coins_collect", "vehicle_hit", "box_break", "bone_break", "music" }
+                    .Select(tag => new GameSoundsManager.SoundSetting
+                    {
+                        tag = tag,
+                        type = tag == "music" ? GameSoundsManager.AudioTypes.Music : GameSoundsManager.AudioTypes.Sound,
+                        sound = Make.Sound(tag, sounds.transform)
+                    }).ToArray();
+                Make.Add<AdsManager>("Ads");
+                Make.Add<GameSaver>("Game Saver");
+                Make.Add<ScreenNeverSleep>("Screen Never Sleep");
+            };
+            scenes["language_selection"] = () =>
+            {
+                RectTransform canvas = Make.Canvas("Canvas");
+                Make.Text("Title", canvas, "choose_language");
+                SetLanguageMenu menu = canvas.gameObject.AddComponent<SetLanguageMenu>();
+                string[] names = { "english", "portuguese", "spanish" };
+                for (int i = 0; i < names.Length; i++)
+                {
+                    int language = i;
+                    Make.Button(names[i], canvas, () => menu.SetLanguage(language), names[i]);
+                }
+            };
+            scenes["scene_loader"] = () =>
+            {
+                RectTransform canvas = Make.Canvas("Canvas");
+                Make.Text("Loading", canvas, "loading");
+                Make.Rect("Loading Icon", canvas).gameObject.AddComponent<LoadingIcon>();
+                Make.Add<SceneLoader>("Scene Loader");
+            };
+        }
+    }
+}

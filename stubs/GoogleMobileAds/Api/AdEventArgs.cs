@@ -1,0 +1,20 @@
+// Ads stand-in: the arguments the ads' events carry.
+using System;
+
+namespace GoogleMobileAds.Api
+{
+    public class Reward : EventArgs
+    {
+        public string Type;
+        public double Amount;
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message;
+    }
+
+    public class CustomNativeEventArgs : EventArgs
+    {
+    }
+}

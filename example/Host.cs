@@ -2,11 +2,14 @@
 // the player on the first one and turns typed commands into what a finger would do on the phone.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using GoogleMobileAds.Api;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Object = UnityEngine.Object;
 
@@ -29,6 +32,10 @@ namespace Example
         {
             assets.Clear();
             Player.Start(scenes, "splash", dataFolder);
+            string[] packs = { "first", "second", "third", "fourth", "fifth", "sixth" };
+            for (int i = 0; i < packs.Length; i++)
+                UnityPurchasing.catalogue[packs[i] + "_pack_of_coins"] = "$" + ((1 << i) - 0.01).ToString("0.00", CultureInfo.InvariantCulture);
+            RewardBasedVideoAd.hostReward = new Reward { Type = "coins", Amount = 500 };
         }
 
         // Prefabs and collections are assets: built once a start, kept across scene loads.

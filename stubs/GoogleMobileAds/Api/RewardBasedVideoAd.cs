@@ -5,7 +5,7 @@ namespace GoogleMobileAds.Api
 {
     public class RewardBasedVideoAd
     {
-        public static readonly RewardBasedVideoAd Instance = new RewardBasedVideoAd();
+        public static RewardBasedVideoAd Instance = new RewardBasedVideoAd();
         public static Reward hostReward;
 
         private bool loaded;

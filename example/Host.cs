@@ -119,6 +119,7 @@ namespace Example
             string[] parts = target.Split('.');
             Type type = typeof(MainMenuUI).Assembly.GetType(parts[0]) ?? throw new ArgumentException("no type " + parts[0]);
             Object component = Object.FindObjectsOfType<Component>().FirstOrDefault(c => type.IsInstanceOfType(c))
+                ?? Object.FindObjectsOfType<Transform>().SelectMany(t => t.GetComponentsInChildren<Component>(true)).FirstOrDefault(c => type.IsInstanceOfType(c))
                 ?? throw new ArgumentException("no active " + parts[0]);
             MethodInfo method = type.GetMethod(parts[1], BindingFlags.Public | BindingFlags.Instance) ?? throw new ArgumentException("no method " + target);
             ParameterInfo[] p = method.GetParameters();

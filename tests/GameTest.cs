@@ -53,6 +53,8 @@ public abstract class GameTest : IDisposable
 
     public void Dispose()
     {
+        // The game ends (its objects destroyed, their last writes made) before its folder goes.
+        Player.Start(new System.Collections.Generic.Dictionary<string, Action> { ["end"] = () => { } }, "end", folder);
         Console.SetError(oldError);
         Console.SetOut(oldOut);
         try

@@ -38,7 +38,15 @@ namespace Example
             scenes["scene_loader"] = () =>
             {
                 RectTransform canvas = Make.Canvas("Canvas");
-                Make.Text("Loading", canvas, "loading");
+                ImageColorSignal signal = Make.Text("Loading", canvas, "loading").gameObject.AddComponent<ImageColorSignal>();
+                signal.image = signal.GetComponent<UnityEngine.UI.Text>();
+                signal.exchangeTime = 0.5f;
+                signal.enabled = true;
+                TexturePainterTest stamp = Make.Add<Renderer>("Stamp Test").gameObject.AddComponent<TexturePainterTest>();
+                stamp.texture = new Texture2D(512, 512);
+                stamp.stampTexture = new Texture2D(32, 32);
+                stamp.stampTexture.SetPixels32(Enumerable.Repeat(new Color32(255, 0, 0, 255), 32 * 32).ToArray());
+                stamp.stampMaterial = new Material();
                 Make.Rect("Loading Icon", canvas).gameObject.AddComponent<LoadingIcon>();
                 Make.Add<SceneLoader>("Scene Loader");
             };

@@ -50,7 +50,7 @@ namespace UnityEngine
         {
             if (value == m_active)
                 return;
-            List<GameObject> tree = Tree(false);
+            List<GameObject> tree = Tree(true);
             bool[] before = tree.Select(g => g.activeInHierarchy).ToArray();
             m_active = value;
             for (int i = 0; i < tree.Count; i++)

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Reflection.Emit;
 
 namespace UnityEngine
 {
@@ -68,7 +69,13 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                     if (!f.IsLiteral && !f.IsInitOnly)
                         f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
-                t.TypeInitializer?.Invoke(null, null);
+                if (t.TypeInitializer == null)
+                    continue;
+                var rerun = new DynamicMethod("cctor", null, Type.EmptyTypes, t.Module, true);
+                ILGenerator il = rerun.GetILGenerator();
+                il.Emit(OpCodes.Call, t.TypeInitializer);
+                il.Emit(OpCodes.Ret);
+                rerun.Invoke(null, null);
             }
         }
 
@@ -206,40 +213,52 @@ namespace UnityEngine
                     Call(b, message);
         }
 
+        // Every behaviour of the object and its children hears OnDisable and OnDestroy while all of
+        // them still stand; only then are they gone.
         internal static void DestroyNow(Object o)
         {
             if (o.destroyed)
                 return;
             if (o is GameObject go)
             {
-                foreach (Transform child in go.transform.children.ToArray())
-                    DestroyNow(child.gameObject);
-                bool active = go.activeInHierarchy;
-                foreach (Component c in go.components.ToArray())
-                    DestroyComponent(c, active);
-                go.destroyed = true;
+                List<GameObject> tree = go.Tree(true);
+                foreach (GameObject g in tree)
+                {
+                    bool active = g.activeInHierarchy;
+                    foreach (Component c in g.components.ToArray())
+                        Tell(c, active);
+                }
+                foreach (GameObject g in tree)
+                {
+                    foreach (Component c in g.components)
+                        Gone(c);
+                    g.destroyed = true;
+                    GameObject.all.Remove(g);
+                }
                 go.transform.parent?.children.Remove(go.transform);
-                GameObject.all.Remove(go);
             }
             else if (o is Component c)
             {
-                DestroyComponent(c, c.gameObject.activeInHierarchy);
+                Tell(c, c.gameObject.activeInHierarchy);
+                Gone(c);
                 c.gameObject.components.Remove(c);
             }
             else
                 o.destroyed = true;
         }
 
-        static void DestroyComponent(Component c, bool active)
+        static void Tell(Component c, bool active)
         {
-            if (c.destroyed)
-                return;
-            if (c is Behaviour b && b.awoken && c.gameObject.live)
+            if (c is Behaviour b && b.awoken && !c.destroyed && c.gameObject.live)
             {
                 if (active && b.enabled)
                     Call(b, "OnDisable");
                 Call(b, "OnDestroy");
             }
+        }
+
+        static void Gone(Component c)
+        {
             c.destroyed = true;
             invokes.RemoveAll(i => i.owner == c);
         }

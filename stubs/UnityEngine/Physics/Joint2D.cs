@@ -19,6 +19,8 @@ namespace UnityEngine
         public float breakTorque = float.PositiveInfinity;
     }
 
+    public class HingeJoint2D : Joint2D { }
+
     public class WheelJoint2D : Joint2D
     {
         public Vector2 anchor;

@@ -62,9 +62,9 @@ namespace Example
                 {
                     Command(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries));
                 }
-                catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidOperationException)
+                catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidOperationException || e is TargetInvocationException)
                 {
-                    Console.WriteLine("  ?? " + e.Message);
+                    Console.WriteLine("  ?? " + (e.InnerException ?? e).Message);
                 }
                 PrintScreen();
             }

@@ -20,7 +20,7 @@ public class J26_SmallBehavioursTests : GameTest
 
         Do("MainMenuUI.GoToGarage");
         SceneLoader loader = Find<SceneLoader>();
-        loader.enabled = false;
+        loader.enabled = false; // a slow load: scene_loader stays up
         Player.Run(0.14f);
         Assert.Equal(315, Find<LoadingIcon>().transform.localEulerAngles.z, 2);
         Graphic loading = Find<ImageColorSignal>().image;

@@ -84,6 +84,7 @@ namespace Example
             return Player.Prefab(() =>
             {
                 GameObject root = Make.Object(vehicleTags[n]);
+                root.layer = 8;
                 root.AddComponent<Rigidbody2D>().mass = 10 + 5 * n;
                 NormalCarBehavior car = root.AddComponent<NormalCarBehavior>();
                 car.engineAudioClip = new AudioClip { name = "engine" };
@@ -110,6 +111,7 @@ namespace Example
                 {
                     GameObject wheel = Make.Object(i == 0 ? "Back Wheel" : "Front Wheel", root.transform);
                     wheel.transform.localPosition = new Vector3(i == 0 ? -0.7f : 0.7f, -0.5f);
+                    wheel.layer = 8;
                     wheel.AddComponent<Rigidbody2D>();
                     CircleCollider2D collider = wheel.AddComponent<CircleCollider2D>();
                     collider.radius = 0.3f;

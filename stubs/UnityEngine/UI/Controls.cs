@@ -41,7 +41,8 @@ namespace UnityEngine.UI
             var data = new PointerEventData();
             foreach (IBeginDragHandler h in Handlers.Of<IBeginDragHandler>(gameObject))
                 h.OnBeginDrag(data);
-            content.localPosition += new Vector3(dx, 0, 0);
+            float range = Mathf.Max(0, content.sizeDelta.x - viewport.sizeDelta.x) / 2;
+            content.localPosition.x = Mathf.Clamp(content.localPosition.x + dx, -range, range);
             foreach (IEndDragHandler h in Handlers.Of<IEndDragHandler>(gameObject))
                 h.OnEndDrag(data);
         }

@@ -75,6 +75,7 @@ namespace Example
 
         public static void Command(string[] words)
         {
+            Action act;
             switch (words[0])
             {
                 case "wait":
@@ -84,28 +85,48 @@ namespace Example
                     Application.Quit();
                     return;
                 case "pause":
-                    Player.SendToAll("OnApplicationPause", true);
+                    act = () => Player.SendToAll("OnApplicationPause", true);
                     break;
                 case "click":
-                    foreach (IPointerClickHandler h in Active(words[1]).GetComponents<IPointerClickHandler>())
-                        h.OnPointerClick(new PointerEventData());
+                    act = () =>
+                    {
+                        foreach (IPointerClickHandler h in Active(words[1]).GetComponents<IPointerClickHandler>())
+                            h.OnPointerClick(new PointerEventData());
+                    };
                     break;
                 case "swipe":
-                    Active(words[1]).GetComponent<ScrollRect>().Drag(float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
+                    act = () => Active(words[1]).GetComponent<ScrollRect>().Drag(float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture));
                     break;
                 case "touch":
-                    Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]));
-                    Input.touches.Clear();
-                    Input.touches.Add(new Touch { position = Input.mousePosition });
+                    act = () =>
+                    {
+                        Input.mousePosition = new Vector3(float.Parse(words[1]), float.Parse(words[2]));
+                        Input.touches.Clear();
+                        Input.touches.Add(new Touch { position = Input.mousePosition });
+                    };
                     break;
                 case "release":
-                    Input.touches.Clear();
+                    act = Input.touches.Clear;
                     break;
                 default:
-                    Tap(words[0], words.Length > 1 ? words[1] : null);
+                    act = () => Tap(words[0], words.Length > 1 ? words[1] : null);
                     break;
             }
-            Player.Frame();
+            // Input is handled within a frame, after the new objects' Start, as the engine's event system does.
+            Exception failed = null;
+            Player.Frame(() =>
+            {
+                try
+                {
+                    act();
+                }
+                catch (Exception e)
+                {
+                    failed = e;
+                }
+            });
+            if (failed != null)
+                throw failed;
         }
 
         public static GameObject Active(string name)

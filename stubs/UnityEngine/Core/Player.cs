@@ -134,7 +134,8 @@ namespace UnityEngine
                 Call(c, "Awake");
         }
 
-        public static void Frame()
+        // One frame; the host's input (a tap, a click) is handled after the new behaviours' Start.
+        public static void Frame(Action input = null)
         {
             if (quit)
                 return;
@@ -146,6 +147,7 @@ namespace UnityEngine
                     b.started = true;
                     Call(b, "Start");
                 }
+            input?.Invoke();
             fixedTime += Time.deltaTime;
             float delta = Time.deltaTime;
             while (fixedTime >= Time.fixedDeltaTime - 1e-6f)

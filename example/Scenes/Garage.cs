@@ -14,16 +14,7 @@ namespace Example
                 Make.Add<Camera>("Main Camera").tag = "MainCamera";
                 RectTransform canvas = Make.Canvas("Canvas");
                 Money();
-                BuyMenu buy = MenuUi<BuyMenu>("Buy Menu", canvas);
-                buy.name = Make.Text("Buy Name", buy.transform, "buy");
-                buy.leftIcon = Make.Image("Left Icon", buy.transform);
-                buy.rightIcon = Make.Image("Right Icon", buy.transform);
-                buy.description = Make.Text("Buy Description", buy.transform, "buy_new_item");
-                buy.price = Make.Text("Buy Price", buy.transform, "price");
-                buy.coinsShopMenu = CoinsShop();
-                MenuButton("Buy", buy.transform, buy.BuyClicked, "buy");
-                MenuButton("CancelBuy", buy.transform, buy.CancelClicked, "cancel");
-                buy.gameObject.SetActive(false);
+                BuyMenu buy = Buy(canvas, CoinsShop());
 
                 VehicleGarage garage = Make.Add<VehicleGarage>("Garage");
                 garage.vehiclePosition = new Vector2(0, 1);
@@ -73,22 +64,9 @@ namespace Example
                 paint.paintBlocker = Make.Rect("Paint Blocker", paint.transform);
                 MenuButton("BuyPaint", paint.paintBlocker, paint.ReleasePaint, "paint_vehicle");
 
-                ItemSelectionMenu items = MenuUi<ItemSelectionMenu>("Decal Menu", canvas);
-                items.root = (RectTransform)items.transform;
-                ScrollRect scroll = Make.Rect("Decals", items.root).gameObject.AddComponent<ScrollRect>();
-                scroll.viewport = Make.Rect("Viewport", scroll.transform, 250, 250);
-                scroll.content = Make.Rect("Content", scroll.viewport, 250, 250);
-                scroll.content.gameObject.AddComponent<HorizontalLayoutGroup>().spacing = items.itemsSpace;
-                items.itemsSnap = scroll.gameObject.AddComponent<ItemsSnap>();
-                items.content = scroll.content;
-                items.viewPort = scroll.viewport;
-                Button select = MenuButton("SelectDecal", items.root, items.Select, "select");
-                items.selectButtonImage = select.GetComponent<Image>();
-                items.selectButtonText = select.transform.GetChild(0).GetComponent<Text>();
-                MenuButton("CancelDecal", items.root, items.Cancel, "cancel");
+                ItemSelectionMenu items = Carousel(canvas, "Decal Menu", "Decals", 250, "Decal");
                 items.buyMenu = buy;
                 items.messageMenu = MenuMessage(canvas, "Message");
-                items.gameObject.SetActive(false);
                 paint.decalSelectionMenu = items;
 
                 // The colour picker: a click on the Colors strip picks the colour under the pointer.

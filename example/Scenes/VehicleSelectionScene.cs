@@ -17,32 +17,10 @@ namespace Example
                 MoneyGUI money = Money();
                 RectTransform shopPanel = CoinsShop();
 
-                ItemSelectionMenu items = MenuUi<ItemSelectionMenu>("Item Selection", canvas);
-                items.root = (RectTransform)items.transform;
-                ScrollRect scroll = Make.Rect("Carousel", items.root).gameObject.AddComponent<ScrollRect>();
-                scroll.viewport = Make.Rect("Viewport", scroll.transform, 250, 400);
-                scroll.content = Make.Rect("Content", scroll.viewport, 250, 400);
-                scroll.content.gameObject.AddComponent<HorizontalLayoutGroup>().spacing = items.itemsSpace;
-                items.itemsSnap = scroll.gameObject.AddComponent<ItemsSnap>();
-                items.content = scroll.content;
-                items.viewPort = scroll.viewport;
+                ItemSelectionMenu items = Carousel(canvas, "Item Selection", "Carousel", 400, "");
                 items.lockedTexture = Sprite.Create(new Texture2D(64, 64) { name = "lock" }, new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f));
-                Button select = MenuButton("Select", items.root, items.Select, "select");
-                items.selectButtonImage = select.GetComponent<Image>();
-                items.selectButtonText = select.transform.GetChild(0).GetComponent<Text>();
-                MenuButton("Cancel", items.root, items.Cancel, "cancel");
-                items.gameObject.SetActive(false);
 
-                BuyMenu buy = MenuUi<BuyMenu>("Buy Menu", canvas);
-                buy.name = Make.Text("Buy Name", buy.transform, "buy");
-                buy.leftIcon = Make.Image("Left Icon", buy.transform);
-                buy.rightIcon = Make.Image("Right Icon", buy.transform);
-                buy.description = Make.Text("Buy Description", buy.transform, "buy_new_item");
-                buy.price = Make.Text("Buy Price", buy.transform, "price");
-                buy.coinsShopMenu = shopPanel;
-                MenuButton("Buy", buy.transform, buy.BuyClicked, "buy");
-                MenuButton("CancelBuy", buy.transform, buy.CancelClicked, "cancel");
-                buy.gameObject.SetActive(false);
+                BuyMenu buy = Buy(canvas, shopPanel);
                 items.buyMenu = buy;
                 items.messageMenu = MenuMessage(canvas, "Message");
 
@@ -98,6 +76,42 @@ namespace Example
                     new TutorialGUI.Part { messageTextTag = "tutorial_coins", target = money.GetComponent<RectTransform>(), tapType = TutorialGUI.Part.TapTypes.ScreenTap },
                 };
             };
+        }
+
+        // A carousel of a collection: a scroll view that snaps to its items, with select and cancel.
+        static ItemSelectionMenu Carousel(Transform canvas, string name, string scrollName, float height, string suffix)
+        {
+            ItemSelectionMenu items = MenuUi<ItemSelectionMenu>(name, canvas);
+            items.root = (RectTransform)items.transform;
+            ScrollRect scroll = Make.Rect(scrollName, items.root).gameObject.AddComponent<ScrollRect>();
+            scroll.viewport = Make.Rect("Viewport", scroll.transform, 250, height);
+            scroll.content = Make.Rect("Content", scroll.viewport, 250, height);
+            scroll.content.gameObject.AddComponent<HorizontalLayoutGroup>().spacing = items.itemsSpace;
+            items.itemsSnap = scroll.gameObject.AddComponent<ItemsSnap>();
+            items.content = scroll.content;
+            items.viewPort = scroll.viewport;
+            Button select = MenuButton("Select" + suffix, items.root, items.Select, "select");
+            items.selectButtonImage = select.GetComponent<Image>();
+            items.selectButtonText = select.transform.GetChild(0).GetComponent<Text>();
+            MenuButton("Cancel" + suffix, items.root, items.Cancel, "cancel");
+            items.gameObject.SetActive(false);
+            return items;
+        }
+
+        // The buy dialog; too little money opens the coins shop panel.
+        static BuyMenu Buy(Transform canvas, RectTransform shopPanel)
+        {
+            BuyMenu buy = MenuUi<BuyMenu>("Buy Menu", canvas);
+            buy.name = Make.Text("Buy Name", buy.transform, "buy");
+            buy.leftIcon = Make.Image("Left Icon", buy.transform);
+            buy.rightIcon = Make.Image("Right Icon", buy.transform);
+            buy.description = Make.Text("Buy Description", buy.transform, "buy_new_item");
+            buy.price = Make.Text("Buy Price", buy.transform, "price");
+            buy.coinsShopMenu = shopPanel;
+            MenuButton("Buy", buy.transform, buy.BuyClicked, "buy");
+            MenuButton("CancelBuy", buy.transform, buy.CancelClicked, "cancel");
+            buy.gameObject.SetActive(false);
+            return buy;
         }
 
         static T MenuUi<T>(string name, Transform parent) where T : Component

@@ -172,12 +172,9 @@ namespace UnityEngine
         public static int sleepTimeout = -2;
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended }
-
     public struct Touch
     {
         public Vector2 position;
-        public TouchPhase phase;
     }
 
     public static class Input

@@ -1,4 +1,4 @@
-// Engine stand-in: a plain 2-D rectangle (position and size).
+// Engine stand-in: a plain 2-D rectangle (its corner and size).
 namespace UnityEngine
 {
     public struct Rect
@@ -16,12 +16,6 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public float xMin => x;
-        public float yMin => y;
-        public float xMax => x + width;
-        public float yMax => y + height;
-        public Vector2 position => new Vector2(x, y);
         public Vector2 size => new Vector2(width, height);
-        public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
     }
 }

@@ -18,5 +18,10 @@ public class J24_ColourSchemeTests : GameTest
         Assert.Contains(buttons, b => b.name == "Play");
         Assert.All(buttons, b => Assert.Equal(new Color(1, 0.75f, 0, 1), b.color));
         Assert.Equal(Color.white, Host.Active("Title").GetComponent<Text>().color);
+
+        Do("MainMenuUI.GoToGarage");
+        Player.Run(0.2f);
+        Do("click performance");
+        Assert.Equal(new Color(1, 0.75f, 0, 1), Host.Active("motor").GetComponent<Image>().color);
     }
 }

@@ -13,6 +13,7 @@ namespace Example
             {
                 Make.Add<Camera>("Main Camera").tag = "MainCamera";
                 RectTransform canvas = Make.Canvas("Canvas");
+                ColourSchemeManager scheme = canvas.gameObject.AddComponent<ColourSchemeManager>();
                 Money();
                 BuyMenu buy = Buy(canvas, CoinsShop());
 
@@ -24,6 +25,7 @@ namespace Example
 
                 VehiclePerformanceMenu perf = MenuUi<VehiclePerformanceMenu>("Performance Menu", gui);
                 perf.buyMenu = buy;
+                perf.uiTheme = scheme;
                 perf.buttonsParent = GarageButtons(perf);
                 var setting = new VehiclePerformanceMenu.SettingMenu { root = Make.Rect("Setting Menu", perf.transform) };
                 setting.name = Make.Text("Setting Name", setting.root, "performance");
@@ -37,6 +39,7 @@ namespace Example
 
                 VehicleCustomMenu custom = MenuUi<VehicleCustomMenu>("Custom Menu", gui);
                 custom.buyMenu = buy;
+                custom.uiTheme = scheme;
                 custom.buttonsParent = GarageButtons(custom);
                 var part = new VehicleCustomMenu.SelectionMenu { root = Make.Rect("Part Menu", custom.transform).gameObject };
                 part.name = Make.Text("Part Name", part.root.transform, "customize");

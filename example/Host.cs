@@ -58,6 +58,7 @@ namespace Example
                 if (line.Trim().Length == 0)
                     continue;
                 Console.WriteLine("> " + line);
+                int loads = Player.sceneLoads;
                 try
                 {
                     Command(line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries));
@@ -66,6 +67,9 @@ namespace Example
                 {
                     Console.WriteLine("  ?? " + (e.InnerException ?? e).Message);
                 }
+                // The engine draws a newly loaded scene only after its first frame.
+                if (Player.sceneLoads != loads)
+                    Player.Frame();
                 PrintScreen();
             }
             if (!Player.quit)

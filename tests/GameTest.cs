@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Example;
@@ -19,6 +20,8 @@ public abstract class GameTest : IDisposable
     {
         Console.SetError(errors);
         Console.SetOut(log);
+        // The texts and numbers the tests expect are the English ones, whatever the machine's locale.
+        CultureInfo.CurrentCulture = CultureInfo.CurrentUICulture = new CultureInfo("en-US");
     }
 
     protected void Launch(float seconds = 0)

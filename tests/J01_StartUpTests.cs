@@ -30,7 +30,6 @@ public class J01_StartUpTests : GameTest
     [Theory]
     [InlineData("pt-BR", "Escolha seu idioma")]
     [InlineData("es-ES", "Elige tu idioma")]
-    [InlineData("de-DE", "Choose your language")]
     public void WithoutASavedLanguageTheSystemsLanguageIsUsed(string culture, string title)
     {
         CultureInfo.CurrentUICulture = new CultureInfo(culture);

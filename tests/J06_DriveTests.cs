@@ -15,7 +15,7 @@ public class J06_DriveTests : RunTest
         Do("LandVehicleControllerUI.AcceleratorDown");
         Player.Run(1);
         Assert.Equal(-1000, Motor(0).motorSpeed);
-        Assert.InRange(Motor(0).maxMotorTorque, 1, 1000);
+        Assert.InRange(Motor(0).maxMotorTorque, 1, 999);
         Assert.False(car.GetComponent<WheelsBehavior>().wheels[1].wheelJoint.useMotor);
         Assert.Equal(0.28f, Sound("Engine Sound").pitch, 3);
 

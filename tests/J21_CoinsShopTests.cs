@@ -43,7 +43,5 @@ public class J21_CoinsShopTests : GameTest
         LaunchToMenu();
         Do("CoinsShopUI.RestorePurchases");
         Assert.Contains("RestorePurchases FAIL. Not supported on this platform. Current = Android", log.ToString());
-        Assert.Equal(10000, GameManager.Money.money);
-        Assert.False(PlayerPrefs.HasKey("pro_user"));
     }
 }

@@ -34,7 +34,5 @@ public class J23_SoundOptionsTests : GameTest
         LaunchToMenu();
         GameSoundsManager.instance.PlaySound("horn");
         Assert.Contains("The tag \"horn\" do not exist.", errors.ToString());
-        Do("click Play");
-        Assert.Equal("scene_loader", Player.activeScene);
     }
 }

@@ -12,6 +12,7 @@ namespace UnityEngine.Purchasing
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
+            payNext = false;
             Store store = new Store(listener);
             foreach (string id in builder.productIds)
             {

@@ -6,7 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
+    public enum SendMessageOptions { RequireReceiver }
 
     public class GameObject : Object
     {
@@ -19,8 +19,6 @@ namespace UnityEngine
         public int layer;
         public string tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -29,8 +27,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; internal set; }
-
-        public GameObject gameObject { get { return this; } }
 
         public bool activeSelf { get { return m_active; } }
 

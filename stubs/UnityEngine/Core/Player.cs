@@ -31,6 +31,7 @@ namespace UnityEngine
         public static bool building { get { return buildDepth > 0; } }
         public static bool quit { get; private set; }
         public static string activeScene { get; private set; }
+        public static int sceneLoads { get; private set; }
 
         public static void Start(Dictionary<string, Action> sceneTable, string firstScene, string dataFolder)
         {
@@ -107,6 +108,7 @@ namespace UnityEngine
                 if (!go.isAsset && !go.destroyed && go.transform.parent == null && !go.keptOnLoad)
                     DestroyNow(go);
             activeScene = name;
+            sceneLoads++;
             buildDepth++;
             try
             {

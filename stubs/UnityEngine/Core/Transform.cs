@@ -117,7 +117,6 @@ namespace UnityEngine
 
         public Vector3 forward
         {
-            get { return rotation * Vector3.forward; }
             set { rotation = Quaternion.FromToRotation(Vector3.forward, value); }
         }
     }
@@ -128,7 +127,6 @@ namespace UnityEngine
 
         public Vector2 anchoredPosition
         {
-            get { return localPosition; }
             set { localPosition = new Vector3(value.x, value.y, localPosition.z); }
         }
 

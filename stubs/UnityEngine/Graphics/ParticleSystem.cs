@@ -1,4 +1,4 @@
-// Engine stand-in: a particle system that keeps its settings and counts what it emits (nothing is simulated).
+// Engine stand-in: a particle system that keeps its settings (nothing is simulated).
 namespace UnityEngine
 {
     public class ParticleSystem : Component
@@ -9,7 +9,6 @@ namespace UnityEngine
         MinMaxCurve rate = new MinMaxCurve(10f);
 
         public bool isPlaying { get { return playing; } }
-        public int emitted { get; private set; }
         public EmissionModule emission { get { return new EmissionModule { system = this }; } }
 
         void Awake()
@@ -20,9 +19,7 @@ namespace UnityEngine
 
         public void Play() { playing = true; }
 
-        public void Stop() { playing = false; }
-
-        public void Emit(int count) { emitted += count; }
+        public void Emit(int count) { }
 
         public struct MinMaxCurve
         {

@@ -130,8 +130,6 @@ namespace UnityEngine
     {
         public static RenderTexture active;
 
-        RenderTexture() { }
-
         public RenderTexture(int width, int height, int depth)
         {
             Resize(width, height);

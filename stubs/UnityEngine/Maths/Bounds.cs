@@ -14,11 +14,7 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public Vector3 extents { get; set; }
 
-        public Vector3 size
-        {
-            get { return extents * 2f; }
-            set { extents = value / 2f; }
-        }
+        public Vector3 size { get { return extents * 2f; } }
 
         public Vector3 min => center - extents;
         public Vector3 max => center + extents;

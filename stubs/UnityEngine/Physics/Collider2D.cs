@@ -1,6 +1,5 @@
 // Engine stand-in: 2-D collider shapes for the physics queries; contacts are the host's, not simulated.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -8,7 +7,6 @@ namespace UnityEngine
     {
         public PhysicsMaterial2D sharedMaterial;
         public int touchingLayers;
-        [NonSerialized] internal HashSet<Collider2D> ignoring = new HashSet<Collider2D>();
 
         public Rigidbody2D attachedRigidbody
         {

@@ -43,10 +43,7 @@ namespace UnityEngine
             return hit;
         }
 
-        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2)
-        {
-            collider1.ignoring.Add(collider2);
-            collider2.ignoring.Add(collider1);
-        }
+        // With no simulation there is nothing to ignore.
+        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2) { }
     }
 }

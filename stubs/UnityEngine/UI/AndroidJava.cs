@@ -7,14 +7,10 @@ namespace UnityEngine
     {
         public static AndroidJavaObject currentActivity = new AndroidJavaObject("android.app.Activity");
 
-        public string className;
         public (string method, object[] args) origin;
         public List<(string method, object[] args)> calls = new List<(string method, object[] args)>();
 
-        public AndroidJavaObject(string className)
-        {
-            this.className = className;
-        }
+        public AndroidJavaObject(string className) { }
 
         public T Call<T>(string methodName, params object[] args)
         {
@@ -44,7 +40,7 @@ namespace UnityEngine
             calls.Add((methodName, args));
             if (typeof(T) != typeof(AndroidJavaObject))
                 return default(T);
-            return (T)(object)new AndroidJavaObject(className) { origin = (methodName, args) };
+            return (T)(object)new AndroidJavaObject(null) { origin = (methodName, args) };
         }
     }
 }

@@ -37,7 +37,7 @@ public class CameraVehicleFocus : ComponentSingleton<CameraVehicleFocus>
 			return;
 		}
 
-		if(updateBounds)
+		if(updateBounds || rigidBody == null)
 		{
 			UpdateBounds();
 		}
@@ -102,7 +102,7 @@ public class CameraVehicleFocus : ComponentSingleton<CameraVehicleFocus>
 
 	public void CenterVehicle()
 	{
-		if(updateBounds)
+		if(updateBounds || rigidBody == null)
 		{
 			UpdateBounds();
 		}

@@ -23,4 +23,18 @@ public class J14_CameraTests : RunTest
         Assert.Equal(0.3f, camera.transform.position.y, 0);
         Assert.Equal(still, camera.orthographicSize, 0.01f);
     }
+
+    [Fact]
+    public void ACameraStartedBeforeTheVehicleFollowsItOnceItComes()
+    {
+        StartRun();
+        VehicleSelection.instance = null;
+        Camera camera = Example.Make.Add<Camera>("Late Camera");
+        camera.gameObject.AddComponent<CameraVehicleFocus>();
+        Player.Frame();
+        VehicleSelection.instance = car.gameObject;
+        car.transform.position = new Vector3(-30, 0.3f);
+        Player.Run(2);
+        Assert.InRange(camera.transform.position.x, -25, -5);
+    }
 }

@@ -145,10 +145,6 @@ public class LandVehicleBehavior : VehicleBehavior
 
         engineSound.pitch = m_motorSpeed * engineSoundMaxPitch;
 
-        // Fuel is refilled every frame, so it never reaches 0 and running dry cannot trigger death
-        // here.
-        m_currentGasoline = 1f;
-
         if(isDead)
             return;
 

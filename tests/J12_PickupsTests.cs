@@ -52,4 +52,21 @@ public class J12_PickupsTests : RunTest
         Assert.False(spot.sound.isPlaying);
         Assert.True(spot != null);
     }
+
+    [Fact]
+    public void TheTankDrainsAGasolinePickupFillsItAndADryTankEndsTheRun()
+    {
+        DriveToTheSpot();
+        Assert.InRange(car.currentGasoline, 0.9f, 0.99f);
+        VehicleValueRestore gasoline = Object.FindObjectsOfType<VehicleValueRestore>().First(p => p.value == VehicleValueRestore.RestoreType.Gasoline);
+        gasoline.SendMessage("OnTriggerEnter2D", car.GetComponentsInChildren<CircleCollider2D>()[0]);
+        Assert.Equal(1, car.currentGasoline);
+
+        car.gasolineWasteTime = 1;
+        Player.Run(1.1f);
+        Assert.Equal(0, car.currentGasoline);
+        Do("LandVehicleControllerUI.AcceleratorDown");
+        Assert.False(car.accelerating);
+        Assert.True(car.isDead);
+    }
 }

@@ -97,27 +97,27 @@ public class WheelsBehavior : MonoBehaviour, ICustomizablePrefabs
 	public float GetWheelsSpeed()
 	{
 		float speed = 0;
-		int motorWheels = 1;
+		int motorWheels = 0;
 		foreach (Wheel wheel in wheels) {
 			if (wheel.motor) {
 				speed += (wheel.rpm * 60) * (wheel.wheelRadius*Mathf.PI*2) / 1000;
 				motorWheels++;
 			}
 		}
-		return speed / motorWheels;
+		return speed / Mathf.Max(1, motorWheels);
 	}
 
 	public int GetWheelsRpm()
 	{
 		int rpm = 0;
-		int motorWheels = 1;
+		int motorWheels = 0;
 		foreach (Wheel wheel in wheels) {
 			if (wheel.motor) { 
 				rpm += wheel.rpm;
 				motorWheels++;
 			}
 		}
-		return rpm / motorWheels;
+		return rpm / Mathf.Max(1, motorWheels);
 	}
 
 	public bool OnTheGround()

@@ -44,4 +44,14 @@ public class J06_DriveTests : RunTest
         Assert.False(car.usingNitro);
         Assert.Equal(0, Motor(0).maxMotorTorque);
     }
+
+    [Fact]
+    public void TheWheelsReportTheAverageOfTheirMotorWheels()
+    {
+        StartRun();
+        WheelsBehavior wheels = car.GetComponent<WheelsBehavior>();
+        car.transform.Find("Back Wheel").GetComponent<Rigidbody2D>().angularVelocity = 720;
+        Assert.Equal(120, wheels.GetWheelsRpm());
+        Assert.Equal(120 * 60 * 0.6f * Mathf.PI / 1000, wheels.GetWheelsSpeed(), 3);
+    }
 }

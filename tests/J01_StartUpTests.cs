@@ -49,14 +49,19 @@ public class J01_StartUpTests : GameTest
     }
 
     [Fact]
-    public void ASavedLanguageThatTheFileLacksLeavesEveryTagAsItIs()
+    public void ASavedLanguageThatTheFileLacksGivesWayToTheSystemsAndAnUnknownOneKeepsTheTable()
     {
         Launch();
         PlayerPrefs.SetString("language", "klingon");
         Launch(1.1f);
         Player.Frame();
-        Assert.Equal("klingon", GameManager.Language.currentLanguage);
-        Assert.Contains("choose_language", Texts());
-        Assert.Contains("The tag \"choose_language\" do not exist.", errors.ToString());
+        Assert.Equal("english", GameManager.Language.currentLanguage);
+        Assert.Equal("english", PlayerPrefs.GetString("language"));
+        Assert.Contains("Choose your language", Texts());
+        Assert.Contains("The especified language do not exist.", errors.ToString());
+
+        GameManager.Language.SetLanguage("klingon");
+        Assert.Equal("english", PlayerPrefs.GetString("language"));
+        Assert.Equal("Choose your language", GameManager.Language.GetString("choose_language"));
     }
 }

@@ -12,11 +12,12 @@ namespace GameManager {
       // with a name attribute.
       document.LoadXml(Resources.Load<TextAsset>("Languages/Languages").text);
 
-      // A saved choice wins; otherwise Portuguese and Spanish systems get their language and
-      // everything else falls back to english.
+      // A saved choice the file holds wins; otherwise Portuguese and Spanish systems get their
+      // language and everything else falls back to english.
       if(PlayerPrefs.HasKey("language")) {
         SetLanguage(PlayerPrefs.GetString("language"));
-      } else {
+      }
+      if(strings == null) {
         if(Application.systemLanguage == SystemLanguage.Portuguese) {
           SetLanguage("portuguese");
         } else if(Application.systemLanguage == SystemLanguage.Spanish) {
@@ -35,9 +36,8 @@ namespace GameManager {
 
       XmlNodeList nodes = document.SelectNodes("languages/" + newLanguage + "/string");
 
-      // SelectNodes returns an empty list rather than null for an unknown language, so that case
-      // loads an empty table and still saves the name.
-      if(nodes == null) {
+      // SelectNodes returns an empty list rather than null for an unknown language.
+      if(nodes.Count == 0) {
         Debug.LogError("The especified language do not exist.");
         return;
       }

@@ -109,11 +109,11 @@ public class SceneObjectsInstancer : MonoBehaviour
     /// </summary>
     public float RandomRange(float min, float max)
     {
-        int seed = Random.seed;
-        Random.seed = currentRandomSeed;
+        Random.State state = Random.state;
+        Random.InitState(currentRandomSeed);
         currentRandomSeed++;
         float r = Random.Range(min, max);
-        Random.seed = seed;
+        Random.state = state;
 
         return r;
     }

@@ -50,4 +50,13 @@ public class J13_SceneryTests : RunTest
         StartRun();
         Assert.Equal(first, Drive());
     }
+
+    [Fact]
+    public void PlacingSceneryLeavesTheGlobalRandomWhereItWas()
+    {
+        StartRun();
+        float first = Random.Range(0f, 1f);
+        Drive();
+        Assert.NotEqual(first, Random.Range(0f, 1f));
+    }
 }

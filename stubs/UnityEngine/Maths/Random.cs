@@ -1,21 +1,26 @@
-// Engine stand-in: a plain seeded random generator; the same seed gives the same sequence.
+// Engine stand-in: a plain random generator whose whole state can be kept and put back; the same
+// seed gives the same sequence.
 namespace UnityEngine
 {
     public static class Random
     {
-        private static int currentSeed;
-        private static global::System.Random generator = new global::System.Random(0);
-
-        public static int seed
+        public struct State
         {
-            get { return currentSeed; }
-            set
-            {
-                currentSeed = value;
-                generator = new global::System.Random(value);
-            }
+            internal ulong value;
         }
 
-        public static float Range(float min, float max) => min + (float)generator.NextDouble() * (max - min);
+        public static State state;
+
+        public static void InitState(int seed)
+        {
+            state.value = (uint)seed;
+        }
+
+        // One 64-bit linear congruential step; its top 24 bits make the fraction.
+        public static float Range(float min, float max)
+        {
+            state.value = state.value * 6364136223846793005UL + 1442695040888963407UL;
+            return min + (state.value >> 40) / 16777216f * (max - min);
+        }
     }
 }

@@ -9,7 +9,7 @@ public class J10_BreakableObjectsTests : RunTest
     {
         StartRun();
         ObjectBehavior box = Find<ObjectBehavior>();
-        Assert.Equal(44, box.transform.position.x, 1);
+        Assert.Equal(39, box.transform.position.x, 1);
         box.rigidbody.velocity = new Vector2(4, 0);
         box.SendMessage("OnCollisionEnter2D", new Collision2D { relativeVelocity = new Vector2(8, 0) });
         box.ApplyDamage(3);

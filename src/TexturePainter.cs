@@ -98,13 +98,13 @@ public class TexturePainter : MonoBehaviour
     {
         decal = newDecal;
 
-        // Reads pixels at the paintable sprite's mip level. Width and height are divided by mip +
-        // 1, which matches the real mip size only for levels 0 and 1.
+        // Reads pixels at the paintable sprite's mip level, where each level halves width and
+        // height.
         int mip = paintableSprite != null ? paintableSprite.decalsMipToUse : 0;
 
         decalPixels = decal.GetPixels32(mip);
-        decalWidth = decal.width / (mip + 1);
-        decalHeight = decal.height / (mip + 1);
+        decalWidth = Mathf.Max(1, decal.width >> mip);
+        decalHeight = Mathf.Max(1, decal.height >> mip);
 
         Debug.Log(decalPixels.Length + " : " + decal.mipmapCount);
     }
@@ -149,8 +149,10 @@ public class TexturePainter : MonoBehaviour
             maskPixels[i] = (maskColors[i].r + maskColors[i].g + maskColors[i].b) / 765f;
         }
 
-        // Reloads the decal so the mip level of the new sprite is used; decal must already be set.
-        SetDecal(decal);
+        // Reloads the decal so the mip level of the new sprite is used.
+        if(decal != null) {
+            SetDecal(decal);
+        }
     }
 
     public void Undo()

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -63,5 +64,17 @@ public class J20_PaintTests : GarageTest
             Do("VehiclePaintMenu.Undo");
         Assert.Equal(blue[2], Pixels()[centre].b);
         Assert.NotEqual(blue[1], blue[2]);
+    }
+
+    [Fact]
+    public void ADecalReadAtMipLevel2StampsItsQuarterSize()
+    {
+        BuyPaint();
+        Find<PaintableSprite>().decalsMipToUse = 2;
+        Run("VehiclePaintMenu.ChangeDecal", "swipe Decals -280", "wait 0.5", "ItemSelectionMenu.Select");
+        Color32[] before = Pixels();
+        Run("touch 640 432", "release");
+        Color32[] after = Pixels();
+        Assert.Equal(8, Enumerable.Range(0, after.Length).Count(i => !after[i].Equals(before[i])));
     }
 }

@@ -28,14 +28,22 @@ public class TexturePainterTest : MonoBehaviour
     }
     void Update()
     {
-        // DrawTexture draws into the active render target, so rt must be active around the call
-        // and reset afterwards.
+        // DrawTexture draws into the active render target through the current matrix, so rt must
+        // be active with a pixel matrix loaded around the call, and both reset afterwards.
         RenderTexture.active = rt;
+        GL.PushMatrix();
+        GL.LoadPixelMatrix(0, rt.width, rt.height, 0);
 
         Graphics.DrawTexture(new Rect(posX - stampTexture.width / 2, posY - stampTexture.height / 2,
             stampTexture.width, stampTexture.height),
             stampTexture, stampMaterial);
 
+        GL.PopMatrix();
         RenderTexture.active = null;
+    }
+
+    private void OnDestroy()
+    {
+        Destroy(rt);
     }
 }

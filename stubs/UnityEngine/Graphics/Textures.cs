@@ -1,5 +1,6 @@
 // Engine stand-in: textures as plain Color32 pixel arrays (row 0 at the bottom), PNG through StbImageSharp.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using StbImageSharp;
 using StbImageWriteSharp;
@@ -156,10 +157,16 @@ namespace UnityEngine
             Draw(source, dest, new Rect(0, 0, dest.w, dest.h));
         }
 
+        // The rectangle goes through GL's projection onto the active render texture.
         public static void DrawTexture(Rect screenRect, Texture texture, Material mat)
         {
-            if (RenderTexture.active != null)
-                Draw(texture, RenderTexture.active, screenRect);
+            RenderTexture target = RenderTexture.active;
+            if (target == null)
+                return;
+            Rect p = GL.projection;
+            float x0 = (screenRect.x - p.x) / p.width * target.w, x1 = (screenRect.x + screenRect.width - p.x) / p.width * target.w;
+            float y0 = (screenRect.y - p.y) / p.height * target.h, y1 = (screenRect.y + screenRect.height - p.y) / p.height * target.h;
+            Draw(texture, target, new Rect(Math.Min(x0, x1), Math.Min(y0, y1), Math.Abs(x1 - x0), Math.Abs(y1 - y0)));
         }
 
         static void Draw(Texture source, Texture target, Rect rect)
@@ -172,6 +179,29 @@ namespace UnityEngine
                     if (tx >= 0 && ty >= 0 && tx < target.w && ty < target.h)
                         target.data[ty * target.w + tx] = source.data[y * source.h / rh * source.w + x * source.w / rw];
                 }
+        }
+    }
+
+    // The projection as left, bottom, width and height: -1 to 1 on both axes until a pixel matrix
+    // is loaded.
+    public static class GL
+    {
+        internal static Rect projection = new Rect(-1, -1, 2, 2);
+        static readonly Stack<Rect> saved = new Stack<Rect>();
+
+        public static void PushMatrix()
+        {
+            saved.Push(projection);
+        }
+
+        public static void PopMatrix()
+        {
+            projection = saved.Pop();
+        }
+
+        public static void LoadPixelMatrix(float left, float right, float bottom, float top)
+        {
+            projection = new Rect(left, bottom, right - left, top - bottom);
         }
     }
 }

@@ -79,7 +79,9 @@ public class ChainsawBehavior : WeaponBehavior
 
     private void OnTriggerStay2D(Collider2D collider)
     {
-        // Assumes every collider touching it has a rigidbody.
+        // Colliders without a rigidbody, such as the ground, are left alone.
+        if(collider.attachedRigidbody == null)
+            return;
         GameObject collisionObject = collider.attachedRigidbody.gameObject;
         if(collisionObject.layer == 11) {
             Rigidbody2D rigidbody = collider.attachedRigidbody;

@@ -74,8 +74,8 @@ public class GameSoundsManager : ComponentSingleton<GameSoundsManager>
 
 	public void StopSound(string tag)
 	{
-		// StopSound has no null check, so an unknown tag throws here.
-		AudioSource s = GetSound(tag).sound;
+		// Like PlaySound, StopSound tolerates an unknown tag.
+		AudioSource s = GetSound(tag)?.sound;
 		if (s != null)
 		{
 			s.Stop();

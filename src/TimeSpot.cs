@@ -39,9 +39,8 @@ public class TimeSpot : MonoBehaviour
 
 	void OnTriggerEnter2D(Collider2D collision)
 	{
-		// Only rigidbodies on layer 8 trigger it; a collider with no attached rigidbody causes a
-		// null access here.
-		if (triggered || collision.attachedRigidbody.gameObject.layer != 8)
+		// Only rigidbodies on layer 8 trigger it.
+		if (triggered || collision.attachedRigidbody == null || collision.attachedRigidbody.gameObject.layer != 8)
 		{
 			return;
 		}

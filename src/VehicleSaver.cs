@@ -123,7 +123,8 @@ public class VehicleSaver : MonoBehaviour
 			Debug.LogError ("Settings for " + vehicleTag + " didn't exist.");
 			return null;
 		}
-		FileStream file = File.OpenRead (path);
+		// Read whole into memory, so a corrupt file that makes a read throw is not left open.
+		MemoryStream file = new MemoryStream (File.ReadAllBytes (path));
 		BinaryReader reader = new BinaryReader (file);
 		VehicleSettings settings = new VehicleSettings ();
 		string version = ReadString (reader);

@@ -312,7 +312,7 @@ public class LandVehicleBehavior : VehicleBehavior
         foreach(WheelsBehavior.Wheel wheel in wheels.wheels) {
             // Wheel level 0..5 maps to 0..1: level 5 doubles wheel scale and lowers the anchor by
             // 0.4.
-            float value = (float)performanceSettings.wheels.currentLevel / 5f;
+            float value = performanceSettings.wheels.currentLevel / 5f;
 
             float wheelSize = Mathf.Lerp(1f, 2f, value);
             wheel.collider.transform.localScale = new Vector3(wheelSize, wheelSize, 1f);

@@ -39,7 +39,7 @@ public class RagdollController : MonoBehaviour
 
 	public static GameObject InstanceRagdoll(Transform parentCharacter, GameObject ragdollPrefab, Vector2 parentVelocity)
 	{
-		GameObject ragdoll = Instantiate(ragdollPrefab, parentCharacter.position, parentCharacter.rotation) as GameObject;
+		GameObject ragdoll = Instantiate(ragdollPrefab, parentCharacter.position, parentCharacter.rotation);
 		Rigidbody2D[] bodies = ragdoll.GetComponentsInChildren<Rigidbody2D>();
 		Hashtable bodyTable = new Hashtable();
 

@@ -13,10 +13,10 @@ public class RagdollEffects : MonoBehaviour
 		GameObject blood;
 		Transform brokenPart = brokenJoint.connectedBody.transform;
 
-		blood = Instantiate(bloodPrefab, brokenPart.position, brokenPart.rotation) as GameObject;
+		blood = Instantiate(bloodPrefab, brokenPart.position, brokenPart.rotation);
 		blood.transform.SetParent(brokenPart);
 
-		blood = blood = Instantiate(bloodPrefab, brokenPart.position, brokenPart.rotation) as GameObject;
+		blood = blood = Instantiate(bloodPrefab, brokenPart.position, brokenPart.rotation);
 		blood.transform.SetParent(transform);
 
 		ComponentSingleton<GameSoundsManager>.instance.PlaySound(brokenSoundTag);

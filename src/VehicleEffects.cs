@@ -36,7 +36,7 @@ public class VehicleEffects : MonoBehaviour
 
 	ParticleSystem InstantiateParticle(GameObject prefab)
 	{
-		GameObject obj = Instantiate (prefab, transform.position, transform.rotation)as GameObject;
+		GameObject obj = Instantiate (prefab, transform.position, transform.rotation);
 		obj.transform.SetParent (transform);
 		ParticleSystem particle = obj.GetComponent<ParticleSystem> ();
 		if (particle.playOnAwake) {

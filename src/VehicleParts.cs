@@ -46,7 +46,7 @@ public class VehicleParts : MonoBehaviour, ICustomizablePrefabs
 				if (defaultObj != null)
 					defaultObj.SetActive (true);
 			} else if (currentObjects [newPrefab - 1] == null) {
-				currentObjects [newPrefab - 1] = Object.Instantiate (prefabs.prefabs [newPrefab - 1].prefab as GameObject, vehicle.position, vehicle.rotation) as GameObject;
+				currentObjects [newPrefab - 1] = Object.Instantiate (prefabs.prefabs [newPrefab - 1].prefab as GameObject, vehicle.position, vehicle.rotation);
 				currentObjects [newPrefab - 1].transform.SetParent (vehicle);
 			} else
 				currentObjects [newPrefab - 1].SetActive (true);

@@ -38,7 +38,7 @@ public class WheelsBehavior : MonoBehaviour, ICustomizablePrefabs
 		// calls use the rate read from the particle system below.
 		Invoke ("EmitSkidParticles", 1 / emission);
 
-		GameObject skidParticleObj = Instantiate (skidParticlePrefab) as GameObject;
+		GameObject skidParticleObj = Instantiate (skidParticlePrefab);
 		skidParticleObj.transform.SetParent (transform);
 		skidParticle = skidParticleObj.GetComponent<ParticleSystem> ();
 		emission = skidParticle.emission.rate.constantMax;
@@ -225,7 +225,7 @@ public class WheelsBehavior : MonoBehaviour, ICustomizablePrefabs
 			// Clones the shared material once, so a friction change affects only this wheel's
 			// collider.
 			if (!physicsMaterialInstanced) {
-				collider.sharedMaterial = Object.Instantiate (collider.sharedMaterial) as PhysicsMaterial2D;
+				collider.sharedMaterial = Object.Instantiate (collider.sharedMaterial);
 				physicsMaterialInstanced = true;
 			}
 			collider.sharedMaterial.friction = friction;

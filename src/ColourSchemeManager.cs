@@ -38,7 +38,7 @@ public class ColourSchemeManager : MonoBehaviour
 			return;
 		}
 
-		UnityEngine.UI.Graphic[] graphics = GetComponentsInChildren<UnityEngine.UI.Graphic>(true);;
+		UnityEngine.UI.Graphic[] graphics = GetComponentsInChildren<UnityEngine.UI.Graphic>(true);
 
 		foreach(UnityEngine.UI.Graphic graphic in graphics)
 		{

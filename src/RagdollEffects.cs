@@ -16,7 +16,7 @@ public class RagdollEffects : MonoBehaviour
 		blood = Instantiate(bloodPrefab, brokenPart.position, brokenPart.rotation);
 		blood.transform.SetParent(brokenPart);
 
-		blood = blood = Instantiate(bloodPrefab, brokenPart.position, brokenPart.rotation);
+		blood = Instantiate(bloodPrefab, brokenPart.position, brokenPart.rotation);
 		blood.transform.SetParent(transform);
 
 		ComponentSingleton<GameSoundsManager>.instance.PlaySound(brokenSoundTag);

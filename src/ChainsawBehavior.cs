@@ -53,22 +53,22 @@ public class ChainsawBehavior : WeaponBehavior
 
         currentForce = Mathf.Lerp(currentForce, desirableForce, Time.deltaTime / lerp);
 
-        float sounds = Time.time - LastHitTime;
-        // For 0.2 s after a hit, sounds oscillates between 0 and 0.1 to add a stutter to volume
+        float hitStutter = Time.time - LastHitTime;
+        // For 0.2 s after a hit, hitStutter oscillates between 0 and 0.1 to add a stutter to volume
         // and pitch.
-        if(sounds <= .2f)
-            sounds = Mathf.PingPong(sounds, .1f);
+        if(hitStutter <= .2f)
+            hitStutter = Mathf.PingPong(hitStutter, .1f);
         else
-            sounds = 0f;
+            hitStutter = 0f;
 
         float delta = 1f - minVolume;
         // 80% of the range above minimum follows force and 20% follows hits; with minVolume 0.3
         // and full force this is 0.3 + 0.56 = 0.86.
-        float currentVolume = (minVolume + (delta * .8f * currentForce) + (delta * .2f * sounds));
+        float currentVolume = (minVolume + (delta * .8f * currentForce) + (delta * .2f * hitStutter));
         sound.volume = Mathf.Lerp(sound.volume, currentVolume, Time.deltaTime / lerp);
 
         delta = 1 - minPitch;
-        float currentPitch = (minPitch + (delta * .8f * currentForce) + (delta * .2f * sounds));
+        float currentPitch = (minPitch + (delta * .8f * currentForce) + (delta * .2f * hitStutter));
         sound.pitch = Mathf.Lerp(sound.pitch, currentPitch, Time.deltaTime / lerp);
     }
 

@@ -35,8 +35,8 @@ public class GameOver : ComponentSingleton<GameOver>
 		Time.timeScale = 0;
 		controlMenu.gameObject.SetActive(false);
 		ComponentSingleton<CameraVehicleFocus>.instance.CenterVehicle();
-		AudioSource[] a = VehicleSelection.instance.GetComponentsInChildren<AudioSource>();
-		foreach (AudioSource s in a)
+		AudioSource[] sources = VehicleSelection.instance.GetComponentsInChildren<AudioSource>();
+		foreach (AudioSource s in sources)
 		{
 			s.Stop();
 		}

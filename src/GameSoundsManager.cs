@@ -115,7 +115,7 @@ public class GameSoundsManager : ComponentSingleton<GameSoundsManager>
 				sound.sound.volume = volume;
 			}
 		}
-		string t = type == AudioTypes.Music ? "musics_volume" : "sounds_volume";
-		PlayerPrefs.SetFloat(t, volume);
+		string key = type == AudioTypes.Music ? "musics_volume" : "sounds_volume";
+		PlayerPrefs.SetFloat(key, volume);
 	}
 }

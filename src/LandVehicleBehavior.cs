@@ -187,7 +187,7 @@ public class LandVehicleBehavior : VehicleBehavior
 
         float motorMultiplier = SettingValue(performanceSettings.motor);
         // Full damage scales every force down to minVehicleQuality, e.g. 0.8 of normal.
-        float resistencianew = Mathf.Lerp(1f, minVehicleQuality, m_currentDamages);
+        float vehicleQuality = Mathf.Lerp(1f, minVehicleQuality, m_currentDamages);
 
         // Aqui ele faz a parte de se mover para frente, parar ou se mover para trás
         if(m_accelerating || m_breaking || m_usingNitro) {
@@ -197,14 +197,14 @@ public class LandVehicleBehavior : VehicleBehavior
 
             // Caso a direção da velocidade seja diferente da direção do carro e a velocidade não seja pequena, irá frear
             if(mult != Mathf.Sign(s) && Mathf.Abs(s) > 10f) {
-                wheels.ApplyBrakeTorque(brakeTorque * SettingValue(performanceSettings.breaks) * resistencianew);
+                wheels.ApplyBrakeTorque(brakeTorque * SettingValue(performanceSettings.breaks) * vehicleQuality);
             }
             else {
                 // Caso não, irá acelerar
-                float torque = motorTorque * motorMultiplier * resistencianew;
+                float torque = motorTorque * motorMultiplier * vehicleQuality;
 
                 if(m_usingNitro) {
-                    torque += nitroTorque * SettingValue(performanceSettings.nitro) * resistencianew;
+                    torque += nitroTorque * SettingValue(performanceSettings.nitro) * vehicleQuality;
                 }
 
                 wheels.ApplyMotorTorque(new JointMotor2D() {
@@ -214,7 +214,7 @@ public class LandVehicleBehavior : VehicleBehavior
             }
 
             // Body torque tilts the car in the drive direction, giving air control.
-            m_rigidbody.AddTorque(controlTorque * mult * acceleration * resistencianew * Time.deltaTime, ForceMode2D.Impulse);
+            m_rigidbody.AddTorque(controlTorque * mult * acceleration * vehicleQuality * Time.deltaTime, ForceMode2D.Impulse);
         }
         else {
             wheels.ApplyMotorTorque(new JointMotor2D());

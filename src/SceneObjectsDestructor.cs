@@ -10,14 +10,11 @@ public class SceneObjectsDestructor : MonoBehaviour
 	void OnTriggerEnter2D(Collider2D other)
 	{
 		int childs = other.transform.childCount;
-		Transform t;
-		Collider2D c;
 		List<Transform> havePhysics = new List<Transform>();
 		for (int i = 0; i < childs; i++)
 		{
-			t = other.transform.GetChild(i);
-			c = t.GetComponent<Collider2D>();
-			if (c != null)
+			Transform t = other.transform.GetChild(i);
+			if (t.GetComponent<Collider2D>() != null)
 			{
 				havePhysics.Add(t);
 			}

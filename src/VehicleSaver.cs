@@ -67,8 +67,7 @@ public class VehicleSaver : MonoBehaviour
 
 		settings.textures.Clear ();
 		PaintableSprite[] sprites = vehicle.GetComponentsInChildren<PaintableSprite> ();
-		Texture2D[] textures = new Texture2D[sprites.Length];
-		for (int i = 0; i < textures.Length; i++) {
+		for (int i = 0; i < sprites.Length; i++) {
 			settings.textures.Add (sprites [i].tag, sprites [i].texture);
 		}
 	}
